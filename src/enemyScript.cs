@@ -184,8 +184,8 @@ public class enemyScript : MonoBehaviour {
         aimOffset.x = Mathf.Clamp(aimOffset.x + targetOffset.x * Time.deltaTime, -1.0f * offsetValue, offsetValue);
         aimOffset.z = Mathf.Clamp(aimOffset.z + targetOffset.z * Time.deltaTime, -1.0f * offsetValue, offsetValue);
 
-        // Velocity is the distance travelled over time, so we divide by delta time rather than distance
-        currentVelocity = agent.velocity / Time.deltaTime;
+        // The agent's velocity is already in units per second
+        currentVelocity = agent.velocity;
 
 		// This is our state machine, we will change our state to attk, flee, spawn, etc according
 		// to the conditions in our update, but we will carry the actions out here

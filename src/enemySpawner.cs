@@ -25,7 +25,7 @@ public class enemySpawner : MonoBehaviour {
 		int counter = 1;
 		for (int temp = 1; temp <= numToSpawn; temp++) 
 		{
-			if (spawnType == enemyType.GRUNT) 
+			if (spawnType == enemyType.GRNT) 
 			{
                 enemySpawned = Instantiate(gruntSpawn, transform.position, gruntSpawn.transform.rotation) as GameObject;
 				enemySpawned.GetComponent <enemyScript>().FleeChance = 45.0f;
