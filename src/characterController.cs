@@ -226,7 +226,7 @@ public class characterController : MonoBehaviour {
 		else if (Input.GetKeyUp(KeyCode.Alpha5))
 		{
 			weaponType = weapType.FISH;
-			nextWeapon = (int)weapType.FISH;
+			nextWeapon = 4;
 		}
 		
 		// Selecting a weapon only swaps when the chosen index differs from the current one, so
