@@ -109,9 +109,9 @@ public static class Levels
 		Pickup("AmmoPickup", "Ammo", pickType.AMMO, new Vector3(-4f, 0f, 0f));
 		Trigger(Make("Winner", null, new Vector3(-8f, 0f, -8f)), "WINNER");
 		Trigger(Make("Die", null, new Vector3(0f, 0f, -8f)), "DIE");
-		Collider wall = Make("Wall", null, new Vector3(0f, 0f, -20f)).AddComponent<Collider>();
+		Collider wall = Make("Wall", null, new Vector3(0f, 0f, -40f)).AddComponent<Collider>();
 		wall.center = new Vector3(0f, 1f, 0f);
-		wall.radius = 4f;
+		wall.radius = 30f;
 
 		GameObject spawnZone = Trigger(Make("SpawnTrigger", null, new Vector3(0f, 0f, 6f)), "Untagged");
 		spawnZone.AddComponent<spawnTrigger>().spawner = new GameObject[] {

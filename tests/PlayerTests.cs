@@ -97,7 +97,7 @@ public class PlayerTests
 		Play.Run("1 button=Fire1");
 		Assert.Equal(impacts + 1, Play.All("Impact(Clone)").Count);
 		GameObject impact = Play.All("Impact(Clone)")[impacts];
-		Assert.InRange(impact.transform.position.z, -16.2f, -15.9f);
+		Assert.InRange(impact.transform.position.z, -10.2f, -9.9f);
 		Assert.Equal(1f, impact.transform.forward.z, 1);
 	}
 
