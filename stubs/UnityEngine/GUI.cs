@@ -4,7 +4,7 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+	public enum ScaleMode { StretchToFill }
 
 	public class GUIStyle
 	{

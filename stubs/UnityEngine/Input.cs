@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None, Backspace, Return, Escape, Space, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5 }
+	public enum KeyCode { Backspace, Return, Escape, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5 }
 
 	public static class Input
 	{

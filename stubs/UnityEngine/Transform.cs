@@ -8,7 +8,7 @@ namespace UnityEngine
 		internal readonly List<Transform> children = new List<Transform>();
 		private Transform parentTransform;
 		public Vector3 localPosition;
-		public Quaternion localRotation = Quaternion.identity;
+		internal Quaternion localRotation = Quaternion.identity;
 
 		public Transform parent
 		{
