@@ -140,7 +140,7 @@ public class rollCredits : MonoBehaviour
 
 		// from our rect, find the half height, then divide by the screen height due to rect using pixel coordinates
 		// vs. our position being normalized. Then add a little something so that we start slightly to the right/up off screen
-		creditOffsetY = (tempRect.height / 2.0f) / Screen.height + (Random.Range(0,1) * 0.25f);
-		creditOffsetX = Random.Range(-1,1) * 0.25f;
+		creditOffsetY = (tempRect.height / 2.0f) / Screen.height + (Random.Range(0f,1f) * 0.25f);
+		creditOffsetX = Random.Range(-1f,1f) * 0.25f;
 	}
 }

@@ -22,6 +22,7 @@ public class basicMenu : MonoBehaviour {
 	private float screenWidth;
 	private float menuBtnHeight;
 	private float menuBtnWidth;
+	private int quitFrame;
 
 	// Use this for initialization
 	void Start () {
@@ -81,11 +82,12 @@ public class basicMenu : MonoBehaviour {
 			audio.PlayOneShot(beep);
 			Application.LoadLevel(creditScene);
 		}
-		// Escape opens the quit prompt and Escape again confirms it, so a double press quits.
+		// Escape opens the quit prompt and Escape again, in a later frame, confirms it, so a double press quits.
 		if (GUI.Button(new Rect ((screenWidth-menuBtnWidth)*0.1f,screenHeight*0.8f,menuBtnWidth,menuBtnHeight),
 			"Exit",buttonStyle) || Input.GetKeyDown(KeyCode.Escape))
 		{
 			audio.PlayOneShot(beep);
+			quitFrame = Time.frameCount;
 			menuFunction = new OBJMenuMain(quit);
 		}
 	}
@@ -152,7 +154,7 @@ public class basicMenu : MonoBehaviour {
 		GUI.Label(new Rect(screenWidth*0.2f,screenHeight*0.4f,screenWidth*0.5f,screenHeight*0.1f),
 					"Are You Sure you want to Quit?", subTitleStyle);
 		if (GUI.Button(new Rect ((screenWidth-menuBtnWidth)*0.4f,screenHeight*0.5f,menuBtnWidth,menuBtnHeight),
-			"Yes",buttonStyle) || Input.GetKeyDown(KeyCode.Escape))
+			"Yes",buttonStyle) || (Input.GetKeyDown(KeyCode.Escape) && Time.frameCount != quitFrame))
 		{
 			audio.PlayOneShot(boop);
 			Application.Quit();

@@ -119,11 +119,11 @@ public class characterController : MonoBehaviour {
 		float pitch = Input.GetAxis("Mouse Y") * finalSpeed * -1f;
 		
 		// The accumulated pitch is clamped by dropping this frame's rotation once outside the
-		// limits, but the accumulator itself keeps the overshoot, so the player must move back
-		// past the limit before pitch applies again.
+		// limits, and the accumulator drops it too, so it keeps the target's real angle.
 		currentVerticalRotation += pitch;
 		if (currentVerticalRotation > targetVerticalLimitMax || 
 			currentVerticalRotation < targetVerticalLimitMin) {
+			currentVerticalRotation -= pitch;
 			pitch = 0;
 		}
 		

@@ -181,8 +181,8 @@ public class enemyScript : MonoBehaviour {
         }
 
         // Gradually move aimOffset to the targetOffset
-        aimOffset.x = Mathf.Clamp(aimOffset.x + targetOffset.x * Time.deltaTime, -1.0f * offsetValue, offsetValue);
-        aimOffset.z = Mathf.Clamp(aimOffset.z + targetOffset.z * Time.deltaTime, -1.0f * offsetValue, offsetValue);
+        aimOffset.x = Mathf.Clamp(aimOffset.x + (targetOffset.x - aimOffset.x) * Time.deltaTime, -1.0f * offsetValue, offsetValue);
+        aimOffset.z = Mathf.Clamp(aimOffset.z + (targetOffset.z - aimOffset.z) * Time.deltaTime, -1.0f * offsetValue, offsetValue);
 
         // The agent's velocity is already in units per second
         currentVelocity = agent.velocity;
@@ -299,8 +299,8 @@ public class enemyScript : MonoBehaviour {
 
 	private void eIdle()
 	{
-		// tempTimer is never incremented here, so this wander step only runs when something else
-		// raises it to 150.
+		// tempTimer counts idle frames; every 150 the enemy wanders a step unless it sees the player.
+		tempTimer++;
 		if (tempTimer >= (150) && !inLOS) 
 		{
 			print (enemType.ToString () + " is currently idle.");
@@ -515,9 +515,8 @@ public class enemyScript : MonoBehaviour {
 		}
         positionalDifference = calcAbsPositionDiff(playerObj.transform.position, transform.position);
 
-		// Any single axis in range counts, so being level within 3.75 on y is enough to trigger an
-		// attack.
-		if((positionalDifference.x <= DETECTDISTANCE) || (positionalDifference.y <= 3.75f) || (positionalDifference.z <= DETECTDISTANCE))
+		// In range only when every axis is: within DETECTDISTANCE on x and z, and 3.75 on y.
+		if((positionalDifference.x <= DETECTDISTANCE) && (positionalDifference.y <= 3.75f) && (positionalDifference.z <= DETECTDISTANCE))
 		{
 			// Enter attack state
 			return true;

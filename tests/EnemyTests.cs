@@ -46,6 +46,18 @@ public class EnemyTests
 	}
 
 	[Fact]
+	public void AnEnemyAttacksOnlyOnceThePlayerIsInRangeOnEveryAxis()
+	{
+		Play.Start(2);
+		enemyScript grunt = Assert.Single(Enemies());
+		grunt.transform.position = new Vector3(20f, 0f, 12f);
+		Play.Run("30");
+		Assert.Equal(enemyState.IDLE, grunt.CurrentState);
+		Play.Run("90 axis=Horizontal:1 button=Run");
+		Assert.Equal(enemyState.ATTK, grunt.CurrentState);
+	}
+
+	[Fact]
 	public void SpawnTriggerMakesEachSpawnersEnemiesOnce()
 	{
 		List<enemyScript> spawned = Spawn();
@@ -146,15 +158,15 @@ public class EnemyTests
 		GameObject drop = Play.Find("AmmoDrop(Clone)");
 		Assert.Equal(grunt.transform.position.ToString(), drop.transform.position.ToString());
 		Assert.Equal(50, drop.GetComponent<itemPickups>().amountToAdd);
+		Play.Run(((int)((died + 14.8f - Time.time) * 60f)).ToString());
+		Assert.True(grunt);
+		Play.Run("30");
+		Assert.False(grunt);
 		for (int i = 0; i < 600 && drop; i++)
 		{
 			Play.Run("1 axis=Vertical:1");
 		}
 		Assert.Equal(149, Play.Player.pCurrAmmo);
-		Play.Run(((int)((died + 14.8f - Time.time) * 60f)).ToString());
-		Assert.True(grunt);
-		Play.Run("30");
-		Assert.False(grunt);
 	}
 
 	[Fact]

@@ -64,8 +64,8 @@ public class MenuLevelsTests
 	public void ExitAsksFirstThenNoReturnsAndYesQuits()
 	{
 		Play.Start(1);
-		Play.Run("1 key=Escape");
-		Assert.Equal("level 1\nLabel: Are You Sure you want to Quit?\nButton: Yes\nButton: No\n", Play.Run("1"));
+		Assert.Equal("level 1\nLabel: Are You Sure you want to Quit?\nButton: Yes\nButton: No\n", Play.Run("1 key=Escape"));
+		Assert.False(Application.quitting);
 		Play.Run("1 key=Backspace");
 		Assert.Equal("level 1\n" + MAIN, Play.Run("1"));
 		Play.Run("1 click=Exit");

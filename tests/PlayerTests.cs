@@ -36,9 +36,9 @@ public class PlayerTests
 		Assert.Equal(20f, Elevation(target.position) - level, 0);
 		Play.Run("200 axis=Mouse_Y:1");
 		Assert.InRange(Elevation(target.position) - level, 59f, 61f);
-		// The turn past the limit is kept, so coming back first undoes it.
-		Play.Run("200 axis=Mouse_Y:-1");
-		Assert.InRange(Elevation(target.position) - level, 18f, 21f);
+		// The turn past the limit is dropped, so coming back turns at once.
+		Play.Run("40 axis=Mouse_Y:-1");
+		Assert.InRange(Elevation(target.position) - level, 19f, 21f);
 		Play.Run("200 axis=Mouse_Y:-1");
 		Assert.InRange(Elevation(target.position) - level, -62f, -59f);
 	}

@@ -25,6 +25,7 @@ namespace UnityEngine
 		public static float deltaTime;
 		public static float time;
 		public static float timeScale = 1f;
+		public static int frameCount;
 	}
 
 	public static class Screen
