@@ -53,8 +53,6 @@ public static class Host
 			Input.buttonsDown.Clear();
 			Input.buttonsHeld.Clear();
 			Input.axes.Clear();
-			GUI.click = null;
-			GUI.slide = null;
 			for (int w = 1; w < words.Length; w++)
 			{
 				string[] pair = words[w].Split(new char[] {'='}, 2);

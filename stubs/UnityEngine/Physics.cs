@@ -29,7 +29,7 @@ namespace UnityEngine
 		public bool isTrigger;
 
 		internal Vector3 worldCenter { get { return transform.position + center; } }
-		internal bool live { get { return enabled && !destroyed && gameObject.inScene && gameObject.activeInHierarchy; } }
+		internal bool live { get { return !destroyed && Engine.Live(this); } }
 	}
 
 	public class CapsuleCollider : Collider
