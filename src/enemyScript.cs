@@ -10,7 +10,7 @@ public class enemyScript : MonoBehaviour {
 	private bool isFleeing;
 	private bool fleeChecked;
     private bool inLOS;
-    private int tempTimer;
+    private int idleFrames;
     private float moveSpeed;
 	private float nextCheck;
 	private float idleTime;
@@ -254,8 +254,8 @@ public class enemyScript : MonoBehaviour {
 	public void newDrop()
 	{
 		// The int overload excludes 4: a third each for health, ammo or nothing.
-		int placeHolder = Random.Range (1, 4);
-		switch (placeHolder) 
+		int dropRoll = Random.Range (1, 4);
+		switch (dropRoll) 
 		{
 		case 1:
 			dropItem = Instantiate(healthDrop, transform.position, transform.rotation) as GameObject;
@@ -299,16 +299,16 @@ public class enemyScript : MonoBehaviour {
 
 	private void eIdle()
 	{
-		// tempTimer counts idle frames; every 150 the enemy wanders a step unless it sees the player.
-		tempTimer++;
-		if (tempTimer >= (150) && !inLOS) 
+		// Every 150 idle frames the enemy wanders a step unless it sees the player.
+		idleFrames++;
+		if (idleFrames >= (150) && !inLOS) 
 		{
 			print (enemType.ToString () + " is currently idle.");
 			agent.ResetPath();
 			var randX = Random.Range(-2.0f, 2.0f);
 			var randZ = Random.Range(-2.0f, 2.0f);
 			agent.SetDestination(new Vector3(agent.transform.position.x + randX, agent.transform.position.y, agent.transform.position.z + randZ));
-			tempTimer = 0;
+			idleFrames = 0;
 		}
 	}
 
@@ -358,13 +358,13 @@ public class enemyScript : MonoBehaviour {
 			}
 			else if (!grenadier)
 			{ 
-				Transform hit;
+				Transform firePoint;
 				Ray rayToPlayer;
 				RaycastHit lineOfSightHit;
                 GameObject impactSplat;
 
-				hit = myEnemyWeapon.GetComponent<weaponFire>().firePoint;
-				rayToPlayer = new Ray(hit.position, hit.TransformDirection(Vector3.forward));
+				firePoint = myEnemyWeapon.GetComponent<weaponFire>().firePoint;
+				rayToPlayer = new Ray(firePoint.position, firePoint.TransformDirection(Vector3.forward));
 				lineOfSightHit = new RaycastHit ();
 
 
@@ -431,10 +431,10 @@ public class enemyScript : MonoBehaviour {
         Vector3 enemyGunOffset = new Vector3(0.0f, 1.2f, 0.0f);
 		// Both ends are raised by the same amount, so the direction is the flat offset between the
 		// two roots plus their height difference.
-		Ray hit = new Ray (transform.position + enemyGunOffset, (playerObj.transform.position + enemyGunOffset) - (transform.position + enemyGunOffset));
+		Ray rayToPlayer = new Ray (transform.position + enemyGunOffset, (playerObj.transform.position + enemyGunOffset) - (transform.position + enemyGunOffset));
 		RaycastHit lineOfSightHit = new RaycastHit ();
 
-		if (Physics.Raycast (hit, out lineOfSightHit, 500)) 
+		if (Physics.Raycast (rayToPlayer, out lineOfSightHit, 500)) 
 		{
             
 			if (lineOfSightHit.collider.gameObject.tag == "Player1")

@@ -70,14 +70,14 @@ public class ingameHUD : MonoBehaviour {
 		Rect hudRect = new Rect ((screenWidth - hudImage.width) / 2, screenHeight - hudImage.height - 50, 484, 80);
         
         // Markers for weapon slots 0–4 sit 58 pixels apart; other indexes fall back to slot 0.
-        Rect hudRectSMG = new Rect(hudRect.xMin + 112, hudRect.yMin + 38, 28, 5);
-        Rect hudRectPIST = new Rect(hudRect.xMin + 170, hudRect.yMin + 38, 28, 5);
-        Rect hudRectSNIPE = new Rect(hudRect.xMin + 228, hudRect.yMin + 38, 28, 5);
-        Rect hudRectSHOT = new Rect(hudRect.xMin + 286, hudRect.yMin + 38, 28, 5);
-        Rect hudRectROCKET = new Rect(hudRect.xMin + 344, hudRect.yMin + 38, 28, 5);
+        Rect hudRectSEMI = new Rect(hudRect.xMin + 112, hudRect.yMin + 38, 28, 5);
+        Rect hudRectLASE = new Rect(hudRect.xMin + 170, hudRect.yMin + 38, 28, 5);
+        Rect hudRectGAUS = new Rect(hudRect.xMin + 228, hudRect.yMin + 38, 28, 5);
+        Rect hudRectGREN = new Rect(hudRect.xMin + 286, hudRect.yMin + 38, 28, 5);
+        Rect hudRectFISH = new Rect(hudRect.xMin + 344, hudRect.yMin + 38, 28, 5);
 
 
-        Rect hudRectScore = new Rect(hudRect.xMin + 436, hudRect.yMin + 20, 200, 100);
+        Rect hudRectAmmo = new Rect(hudRect.xMin + 436, hudRect.yMin + 20, 200, 100);
         Rect hudRectHealth = new Rect(hudRect.xMin + 10, hudRect.yMin + 30, 200, 100);
         
         Rect healthRect = new Rect((screenWidth - hudImage.width)/ 2 + 61,hudRect.yMin + 48, newWidth, 18);
@@ -87,21 +87,21 @@ public class ingameHUD : MonoBehaviour {
         switch (playerWeapon)
         {
             
-            case 0: GUI.DrawTexture(hudRectSMG, hudWeapon);
+            case 0: GUI.DrawTexture(hudRectSEMI, hudWeapon);
                     break;
-            case 1: GUI.DrawTexture(hudRectPIST, hudWeapon);
+            case 1: GUI.DrawTexture(hudRectLASE, hudWeapon);
                     break;
-            case 2: GUI.DrawTexture(hudRectSNIPE, hudWeapon);
+            case 2: GUI.DrawTexture(hudRectGAUS, hudWeapon);
                     break;
-            case 3: GUI.DrawTexture(hudRectSHOT, hudWeapon);
+            case 3: GUI.DrawTexture(hudRectGREN, hudWeapon);
                     break;
-            case 4: GUI.DrawTexture(hudRectROCKET, hudWeapon);
+            case 4: GUI.DrawTexture(hudRectFISH, hudWeapon);
                     break;
-            default:GUI.DrawTexture(hudRectSMG, hudWeapon);
+            default:GUI.DrawTexture(hudRectSEMI, hudWeapon);
                     break;
         }
 
-        GUI.Label(hudRectScore, "Ammo\n  " + playerAmmo + "\n  " + playerMaxAmmo);
+        GUI.Label(hudRectAmmo, "Ammo\n  " + playerAmmo + "\n  " + playerMaxAmmo);
         GUI.Label(hudRectHealth, "Health\n" + playerHealth + "%");
 	}
 	
