@@ -126,7 +126,7 @@ public class enemyScript : MonoBehaviour {
 		fleeChecked = false;
         inLOS = false;
 		agent = GetComponent<NavMeshAgent> ();
-		positionalDifference = new Vector3 (0f, 0f, 0f);
+		positionalDifference = Vector3.zero;
 		// Only the first object tagged Player1 is used; a missing player breaks the Update
 		// distance calculation.
 		playerObj = GameObject.FindGameObjectWithTag ("Player1");
@@ -301,7 +301,7 @@ public class enemyScript : MonoBehaviour {
 	{
 		// Every 150 idle frames the enemy wanders a step unless it sees the player.
 		idleFrames++;
-		if (idleFrames >= (150) && !inLOS) 
+		if (idleFrames >= 150 && !inLOS) 
 		{
 			print (enemType.ToString () + " is currently idle.");
 			agent.ResetPath();
@@ -347,7 +347,7 @@ public class enemyScript : MonoBehaviour {
 				float forceBuff = (Random.value * 2.0f) + 0.5f;
 				// Instantiate Grenade at Hand
 				Rigidbody grenadeInstance = Instantiate(myGrenade, enemyAvatar.GetComponent<Animator>().GetBoneTransform(HumanBodyBones.RightHand).position, transform.rotation) as Rigidbody; 
-				grenadeInstance.rigidbody.tag = "EnemyWeapon";
+				grenadeInstance.tag = "EnemyWeapon";
 				grenadeInstance.velocity = transform.TransformDirection(new Vector3(0, throwForce * forceBuff / 1.5f, throwForce * forceBuff));
 
 				Destroy (grenadeInstance.gameObject, 5.0f); // destroy after 5secs, otherwise collision from 8 enemies can cause massive amounts of memory and wash out the scene

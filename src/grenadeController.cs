@@ -11,7 +11,7 @@ public class grenadeController : MonoBehaviour {
 	private void BlowUp()
 	{
 		GameObject explosionParticles = Instantiate (explosionPrefab, transform.position, transform.rotation) as GameObject;
-		Destroy (explosionParticles.gameObject, 5);
+		Destroy (explosionParticles, 5);
 		
 	}
 

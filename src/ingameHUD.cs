@@ -36,7 +36,7 @@ public class ingameHUD : MonoBehaviour {
         playerMaxAmmo = playerObj.GetComponent<characterController>().pMaxAmmo;
 
         // Require at least one enemy or else we never win.
-        GameObject tempObject = Instantiate(prefabSpawn) as GameObject;
+        Instantiate(prefabSpawn);
 
         DisplayNothing();
 	}
@@ -48,7 +48,7 @@ public class ingameHUD : MonoBehaviour {
 
 		// The bar fills in proportion to health over the image width minus 150 pixels, and
 		// negative health is floored to zero.
-		newWidth = ((hudImage.width - 150) * ((float)playerHealth / (float)playerMaxHealth));
+		newWidth = ((hudImage.width - 150) * ((float)playerHealth / playerMaxHealth));
 		if (newWidth <= 0.0f)
 		{
 			newWidth = 0.0f;

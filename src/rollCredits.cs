@@ -49,7 +49,7 @@ public class rollCredits : MonoBehaviour
 		titles[3] = "\tLead UI Designer\n\tSound Engineer\n\tAssociate Artist\n\tAssociate Programmer\n\tMystery Division\n\tScience Infection Patient Zero\n\tNatural Beauty";
 		// Apply default string
 		guiText.text = credits[0];
-		titleGUIText.guiText.text = titles[0];
+		titleGUIText.text = titles[0];
 		
 		// Calculate Y offset based on rect size of text;
 		calcCreditOffset();
@@ -79,7 +79,7 @@ public class rollCredits : MonoBehaviour
 			{
 				// Fade out
 				guiText.color = new Color(1.0f, 1.0f, 1.0f, fadeTimer / fadeDelay);		
-				titleGUIText.guiText.color = guiText.color;
+				titleGUIText.color = guiText.color;
 					
 				// Fade out audio
 				if ((currentCredit + 1) == credits.Length)
@@ -106,7 +106,7 @@ public class rollCredits : MonoBehaviour
 					
 					// Swap out text & recalculate offset values
 					guiText.text = credits[currentCredit];
-					titleGUIText.guiText.text = titles[currentCredit];
+					titleGUIText.text = titles[currentCredit];
 					calcCreditOffset();
 					
 					// Extra calculation to put us back immediately to start correctly
@@ -115,7 +115,7 @@ public class rollCredits : MonoBehaviour
 
 					// Fade back in
 					guiText.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);	
-					titleGUIText.guiText.color = guiText.color;
+					titleGUIText.color = guiText.color;
 				}
 				else
 				{

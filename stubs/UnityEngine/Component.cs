@@ -12,7 +12,6 @@ namespace UnityEngine
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
 		public bool CompareTag(string value) { return gameObject.CompareTag(value); }

@@ -20,7 +20,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return ownTransform; } }
-		public GameObject gameObject { get { return this; } }
 		internal bool activeInHierarchy
 		{
 			get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
