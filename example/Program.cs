@@ -79,10 +79,16 @@ public static class Host
 					Input.axes[value.Substring(0, colon)] = float.Parse(value.Substring(colon + 1), CultureInfo.InvariantCulture);
 					break;
 				case "click":
-					GUI.click = i == 0 ? value : null;
+					if (i == 0)
+					{
+						GUI.click = value;
+					}
 					break;
 				case "slide":
-					GUI.slide = i == 0 ? float.Parse(value, CultureInfo.InvariantCulture) : (float?)null;
+					if (i == 0)
+					{
+						GUI.slide = float.Parse(value, CultureInfo.InvariantCulture);
+					}
 					break;
 				default:
 					throw new ArgumentException("unknown input " + words[w]);
